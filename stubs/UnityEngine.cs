@@ -255,7 +255,6 @@ namespace UnityEngine
 		public static void LoadLevel(string name)
 		{
 			foreach (var g in Engine.scene.Where(g => !g.Kept()).ToList()) Engine.Remove(g);
-			Engine.routines.RemoveAll(r => r.owner.gameObject.gone);
 			Engine.LevelBuilder(name);
 		}
 	}
@@ -351,7 +350,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal static IEnumerable<Collider> Colliders()
+		internal static List<Collider> Colliders()
 		{
 			return scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>())
 				.Where(c => c.enabled).ToList();
@@ -370,7 +369,7 @@ namespace UnityEngine
 		{
 			foreach (var r in scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()))
 				if (!r.isKinematic) r.transform.position = r.transform.position + r.velocity * Time.deltaTime;
-			var colliders = Colliders().ToList();
+			var colliders = Colliders();
 			var now = new HashSet<Tuple<Collider, Collider>>();
 			for (var i = 0; i < colliders.Count; i++)
 				for (var j = i + 1; j < colliders.Count; j++)
