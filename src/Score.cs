@@ -15,7 +15,7 @@ public class Score : MonoBehaviour {
         DontDestroyOnLoad(this);
 
         // When a Score from an earlier scene is still active, that one is kept with levelScore
-        // reset and this new one is destroyed.
+        // reset and this new one is hidden at once, so lookups by name find the kept one, and destroyed.
         GameObject[] objs = GameObject.FindGameObjectsWithTag("Score");
 
         foreach (var obj in objs)
@@ -25,6 +25,7 @@ public class Score : MonoBehaviour {
                 var score = obj.GetComponent<Score>();
                 score.levelScore = 0;
                 score.UpdateText();
+                this.gameObject.SetActive(false);
                 Destroy(this.gameObject);
                 
             }

@@ -92,9 +92,10 @@ namespace UnityEngine
 				.SelectMany(g => g.components.OfType<T>()).FirstOrDefault();
 		}
 
+		// Unity promises no order among objects of one name; this looks at the newest first.
 		public static GameObject Find(string name)
 		{
-			return Engine.scene.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
+			return Engine.scene.LastOrDefault(g => g.activeInHierarchy && g.name == name);
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)

@@ -83,6 +83,10 @@ public class JobTests
 		Assert.Equal(0, score.levelScore);
 		Assert.Equal(7, score.totalScore);
 		Assert.Equal("Today's Performance Rating: 0", score.levelScoreText.text);
+		Run(1, "Start");
+		Spawn(BoxColors.Red, BoxSizes.small, 0, 2.5f, 0);
+		Run(1);
+		Assert.Equal(1, score.levelScore);
 	}
 
 	[Fact]
