@@ -9,6 +9,6 @@ public class mover : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
       // Moves 0.01 along world z each rendered frame, so speed depends on frame rate.
-      GetComponent<Rigidbody> ( ).MovePosition (transform.position+0.01f*new Vector3 (0, 0, 1));
+      GetComponent<Rigidbody> ( ).MovePosition (transform.position+0.01f*Vector3.forward);
 	}
 }

@@ -131,7 +131,7 @@ namespace UnityEngine
 		public Vector3 position, localScale = Vector3.one;
 		public Quaternion rotation = Quaternion.identity;
 		public Transform parent;
-		public Vector3 forward { get { return rotation * new Vector3(0, 0, 1); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public void SetParent(Transform p) { parent = p; }
 	}
 
@@ -140,6 +140,7 @@ namespace UnityEngine
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
+		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
