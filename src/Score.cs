@@ -15,7 +15,7 @@ public class Score : MonoBehaviour {
         DontDestroyOnLoad(this);
 
         // When a Score from an earlier scene is still active, that one is kept with levelScore
-        // reset and this new one is hidden at once, so lookups by name find the kept one, and destroyed.
+        // reset and this new one is destroyed, hidden first so lookups by name find the kept one.
         GameObject[] objs = GameObject.FindGameObjectsWithTag("Score");
 
         foreach (var obj in objs)
